@@ -38,13 +38,13 @@ public static class GlobalVars
 	public const int Data_User_Nick_Update = 50;
 
 	/// <summary>
-	/// Milliseconds since the Unix epoch in UTC, returned as a double so the fractional part
-	/// survives.
+	/// Whole milliseconds since the Unix epoch in UTC, as the long timers of GamePlay_Scr store
+	/// them.
 	/// </summary>
-	public static double GetCurrentMilliseconds()
+	public static long GetCurrentMilliseconds()
 	{
 		DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-		return (DateTime.UtcNow - epoch).TotalMilliseconds;
+		return (long)(DateTime.UtcNow - epoch).TotalMilliseconds;
 	}
 
 	/// <summary>

@@ -64,10 +64,10 @@ public class Comment_Manager : MonoBehaviour {
 		
 
 	/// <summary>
-	/// Name matches what Comu_Contents looks up, not what Comment_Contents looks up, so comment
-	/// rows find no handler here.
+	/// Invoked by reflection from Comment_Contents with the row index; out-of-range indexes are
+	/// ignored.
 	/// </summary>
-	void ComuList_On_Accept(int index) {
+	void Comment_On_Accept(int index) {
 		if(index<0 || m_ListContentsData.Count<=index) {
 			return ;
 		}
