@@ -122,6 +122,7 @@ public static class Commands
         foreach (Component c in go.GetComponents<Component>())
         {
             if (c is UILabel label) line += " \"" + label.text.Replace("\n", "\\n") + "\"";
+            if (c is UIWidget widget && widget.color.a == 0) line += " (clear)";
             if (c is UISprite sprite && sprite.spriteName != "") line += " [" + sprite.spriteName + "]";
             if (c is UITexture texture && texture.mainTexture != null) line += " <" + texture.mainTexture.name + ">";
             if (c is UIButton button && !button.enabled) line += " (button off)";

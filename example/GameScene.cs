@@ -13,9 +13,6 @@ public static class GameScene
         Prime31.AdMob.Reset();
         GlobalVars.Gweburl = serverBaseUrl;
         GlobalVars.Gweburl_upload_url = serverBaseUrl + "upload/";
-        GlobalVars.GAME_STATUS = GlobalVars.READY;
-        GlobalVars.Gworld_best_List.Clear();
-        GlobalVars.Gworld_fame_List.Clear();
         RegisterPrefabs();
 
         GameObject root = new GameObject("UI Root");
@@ -97,6 +94,7 @@ public static class GameScene
 
         GameObject score = Add(playRoot, "Game_Score", false);
         Widgets<UILabel>(score, "Score_Label", "Medal_Label", "Best_Label");
+        score.transform.Find("Best_Label").GetComponent<UILabel>().text = "BEST";
         Widgets<UISprite>(score, "Medal_Sprite");
     }
 

@@ -36,18 +36,18 @@ public static class Program
 
             while (!lines.IsCompleted)
             {
-                Engine.RunFrame();
-                if (lines.TryTake(out string line, 20))
+                try
                 {
-                    Console.WriteLine("> " + line);
-                    try
+                    Engine.RunFrame();
+                    if (lines.TryTake(out string line, 20))
                     {
+                        Console.WriteLine("> " + line);
                         if (!Commands.Run(line, Console.Out)) break;
                     }
-                    catch (Exception e)
-                    {
-                        Console.WriteLine(e.GetType().Name + ": " + e.Message);
-                    }
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine(e.GetType().Name + ": " + e.Message);
                 }
             }
         }

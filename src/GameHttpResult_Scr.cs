@@ -45,31 +45,28 @@ public class GameHttpResult_Scr : MonoBehaviour {
 
 	// 월드 베스트 리스트
 	public void World_Best_List_Http() {
-		GlobalVars.Http_Status = GlobalVars.Data_World_Best_List;
-		WWWForm form = new WWWForm();
-		form.AddField("p_game_type", GlobalVars.Ggame_type);
-		form.AddField("p_account_id", GlobalVars.Gaccount_id);
-		GameMgr.instance.GetHttpRequest_Data(1, GlobalVars.Gweburl + "world_best_list.php", form, false, false);
+		World_Http_Request(GlobalVars.Data_World_Best_List, "world_best_list.php");
 	}
 
 	// 명예의 전당 리스트
 	public void World_Fame_List_Http() {
-		GlobalVars.Http_Status = GlobalVars.Data_World_Fame_List;
-		WWWForm form = new WWWForm();
-		form.AddField("p_game_type", GlobalVars.Ggame_type);
-		form.AddField("p_account_id", GlobalVars.Gaccount_id);
-		GameMgr.instance.GetHttpRequest_Data(1, GlobalVars.Gweburl + "world_fame_list.php", form, false, false);
+		World_Http_Request(GlobalVars.Data_World_Fame_List, "world_fame_list.php");
 	}
 
 	// 나의 순위 (3: 베스트 리스트)
 	public void World_My_Rank_Http(int temp_type) {
 		if (temp_type == 3) {
-			GlobalVars.Http_Status = GlobalVars.Data_World_My_Best;
-			WWWForm form = new WWWForm();
-			form.AddField("p_game_type", GlobalVars.Ggame_type);
-			form.AddField("p_account_id", GlobalVars.Gaccount_id);
-			GameMgr.instance.GetHttpRequest_Data(1, GlobalVars.Gweburl + "world_my_best.php", form, false, false);
+			World_Http_Request(GlobalVars.Data_World_My_Best, "world_my_best.php");
 		}
+	}
+
+	// The reply is handled in Update by this Http_Status.
+	void World_Http_Request(int temp_status, string temp_page) {
+		GlobalVars.Http_Status = temp_status;
+		WWWForm form = new WWWForm();
+		form.AddField("p_game_type", GlobalVars.Ggame_type);
+		form.AddField("p_account_id", GlobalVars.Gaccount_id);
+		GameMgr.instance.GetHttpRequest_Data(1, GlobalVars.Gweburl + temp_page, form, false, false);
 	}
 
 	void Update () {
@@ -97,9 +94,7 @@ public class GameHttpResult_Scr : MonoBehaviour {
 				Fame_Manager.instance.Initialize();
 			}
 			else if (GlobalVars.Http_Status == GlobalVars.Data_World_My_Best) {
-				WorldRank_Scr.instance.Rank_Popup1.SetActive(true);
-				GameMgr.instance.System_Backkey_insert(30);
-				WorldRank_Scr.instance.Rank_Popup1.transform.Find("Label1").GetComponent<UILabel>().text = "나의 순위 " + node["p_rank"].Value + "위\n최고 " + node["p_score"].Value + "점";
+				WorldRank_Scr.instance.Rank_Popup1_Open("나의 순위 " + node["p_rank"].Value + "위\n최고 " + node["p_score"].Value + "점");
 			}
 		}
 
@@ -117,9 +112,7 @@ public class GameHttpResult_Scr : MonoBehaviour {
 				Fame_Manager.instance.Initialize();
 			}
 			else if (GlobalVars.Http_Status == GlobalVars.Data_World_My_Best) {
-				WorldRank_Scr.instance.Rank_Popup1.SetActive(true);
-				GameMgr.instance.System_Backkey_insert(30);
-				WorldRank_Scr.instance.Rank_Popup1.transform.Find("Label1").GetComponent<UILabel>().text = "아직 등록된 순위가 없습니다.";
+				WorldRank_Scr.instance.Rank_Popup1_Open("아직 등록된 순위가 없습니다.");
 			}
 		}
 	}

@@ -127,6 +127,11 @@ public class WorldRank_Scr : MonoBehaviour {
 			}
 		}
 
+		Rank_Popup1_Open(temp_text);
+	}
+
+	// 순위 팝업 (뒤로가기 30)
+	public void Rank_Popup1_Open(string temp_text) {
 		Rank_Popup1.SetActive(true);
 		GameMgr.instance.System_Backkey_insert(30);
 		Rank_Popup1.transform.Find("Label1").GetComponent<UILabel>().text = temp_text;

@@ -1,5 +1,5 @@
 // Stand-in for the game's HTTP server (world_best_list.php, world_fame_list.php, world_my_best.php,
-// profile_update.php and upload/<name>), served in-process on 127.0.0.1 from a JSON data file.
+// profile_update.php, upload/<name> and world_pic.png), served in-process on 127.0.0.1 from a JSON data file.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -83,8 +83,11 @@ namespace Stubs
 			{
 				string path = ctx.Request.Url.AbsolutePath;
 				string method = ctx.Request.HttpMethod;
+				// Pictures: uploads under upload/, and the default world_pic.png at the base.
 				if (method == "GET" && path.StartsWith(BasePath + "upload/", StringComparison.Ordinal))
 					ServePicture(ctx, Uri.UnescapeDataString(path.Substring((BasePath + "upload/").Length)));
+				else if (method == "GET" && path == BasePath + "world_pic.png")
+					ServePicture(ctx, "world_pic.png");
 				else if (method == "POST" && path == BasePath + "world_best_list.php")
 					Json(ctx, best.Count > 0 ? new JObject { ["result"] = 1, ["list"] = best } : Fail());
 				else if (method == "POST" && path == BasePath + "world_fame_list.php")
