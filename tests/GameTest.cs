@@ -23,12 +23,18 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
-        for (int i = 0; i < globals.Length; i++)
-            globals[i].SetValue(null, startValues[i] is IList ? Activator.CreateInstance(globals[i].FieldType) : startValues[i]);
+        ResetGlobals();
         Application.platform = RuntimePlatform.Android;
         Application.persistentDataPath = Path.Combine(dataDir, "files");
         Screen.orientation = ScreenOrientation.LandscapeLeft;
         GameScene.Build("http://127.0.0.1:9/nothing/");
+    }
+
+    /// <summary>GlobalVars as a new process has them.</summary>
+    protected static void ResetGlobals()
+    {
+        for (int i = 0; i < globals.Length; i++)
+            globals[i].SetValue(null, startValues[i] is IList ? Activator.CreateInstance(globals[i].FieldType) : startValues[i]);
     }
 
     /// <summary>Starts the server stand-in with this data file text and rebuilds the scene against it.</summary>

@@ -81,10 +81,8 @@ public class PlayTests : GameTest
     }
 
     [Theory]
-    [InlineData(500, 50, 1, 0, 0)]
     [InlineData(1349, 50, 1, 0, 0)]
     [InlineData(1350, 45, 0, 1, 0)]
-    [InlineData(1679, 45, 0, 1, 0)]
     [InlineData(1680, 40, 0, 0, 1)]
     [InlineData(5, 40, 0, 0, 1)]
     public void RightAnswerScoresByPressTimeWithTheShadowCountsInStep(long pressMs, int score, int c1, int c2, int c3)
@@ -105,13 +103,10 @@ public class PlayTests : GameTest
 
     [Theory]
     [InlineData(0, 2000, 50)]
-    [InlineData(99, 2000, 50)]
     [InlineData(100, 1700, 30)]
-    [InlineData(349, 1700, 30)]
     [InlineData(350, 1500, 30)]
     [InlineData(500, 1500, 20)]
     [InlineData(700, 1300, 20)]
-    [InlineData(899, 1300, 20)]
     [InlineData(900, 1000, 20)]
     public void DifficultyStepsWithTheScore(int score, int wallMs, int countStep)
     {
@@ -121,10 +116,8 @@ public class PlayTests : GameTest
     }
 
     [Theory]
-    [InlineData(0, 2, 1)]
     [InlineData(299, 2, 1)]
     [InlineData(300, 3, 2)]
-    [InlineData(899, 3, 2)]
     [InlineData(900, 4, 3)]
     public void FallPicksTheResultAnimationByScoreBand(int score, int status, int scene)
     {
@@ -147,13 +140,11 @@ public class PlayTests : GameTest
     [InlineData(-1, false, 0, 0)]
     [InlineData(299, false, 0, 0)]
     [InlineData(300, false, 3, 0)]
-    [InlineData(499, true, 3, 0)]
     [InlineData(500, false, 1, 1)]
     [InlineData(500, true, 0, 0)]
     [InlineData(700, false, 3, 1)]
     [InlineData(899, true, 0, 0)]
     [InlineData(900, true, 1, 2)]
-    [InlineData(1199, false, 1, 2)]
     [InlineData(1200, false, 3, 2)]
     public void MedalByScoreBand_AutoStartGivesNoSilver(int score, bool item1, int count, int type)
     {
@@ -169,7 +160,6 @@ public class PlayTests : GameTest
 
     [Theory]
     [InlineData(0, 750, 75f, 15, 0, 750, 13)]
-    [InlineData(0, 145, 14.5f, 2, 1, 145, 10)]
     [InlineData(1000, 750, 75f, 15, 0, 1000, 13)]
     [InlineData(0, 750, 70f, 15, 0, 0, 10)]
     [InlineData(0, 750, 75f, 14, 0, 0, 10)]

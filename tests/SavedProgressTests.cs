@@ -17,7 +17,7 @@ public class SavedProgressTests : GameTest
 
     static void LaterStart()
     {
-        typeof(GlobalVars).TypeInitializer.Invoke(null, null);
+        ResetGlobals();
         GameScene.Build("http://127.0.0.1:9/nothing/");
         StartGame();
     }
