@@ -77,6 +77,7 @@ public abstract class GameTest : IDisposable
     protected static string Label(string path) => Find(path).GetComponent<UILabel>().text;
     protected static string Sprite(string path) => Find(path).GetComponent<UISprite>().spriteName;
     protected static bool Shown(string path) => Find(path).activeInHierarchy;
+    protected static bool Loading => Find("PrefabRoot").transform.Cast<Transform>().Any(t => t.name == "Popup_Loding");
 
     /// <summary>Presses the back key and lets the frame that reads it run.</summary>
     protected static void Back()

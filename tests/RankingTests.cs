@@ -25,8 +25,6 @@ public class RankingTests : GameTest
             $",\"p_{keys[i]}_nick\":\"{p.Split(':')[0]}\",\"p_{keys[i]}_score\":\"{p.Split(':')[1]}\"")) + "}";
     }
 
-    static bool Loading => Find("PrefabRoot").transform.Cast<Transform>().Any(t => t.name == "Popup_Loding");
-
     // The grid's active rows, top to bottom.
     static Transform[] Rows(string grid) =>
         Find(grid).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).OrderByDescending(t => t.localPosition.y).ToArray();

@@ -21,8 +21,6 @@ public class ServerTests : GameTest
         "{\"accounts\":[],\"fame\":[],\"best\":[" + string.Join(",", best.Select((e, i) =>
             $"{{\"p_score\":\"{900 - i}\",\"p_update_date\":\"d\",\"p_nick\":\"{e.nick}\",\"p_image\":\"{e.image}\",\"p_image_small\":\"{e.small}\",\"p_font_type\":\"0\"}}")) + "]}";
 
-    static bool Loading => Find("PrefabRoot").transform.Cast<Transform>().Any(t => t.name == "Popup_Loding");
-
     static Texture Thumbnail(Transform row) => row.Find("Picture_btn").Find("Image_Texture").GetComponent<UITexture>().mainTexture;
 
     static Transform Row(string nick) =>
