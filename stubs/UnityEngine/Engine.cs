@@ -47,14 +47,13 @@ namespace UnityEngine
             if (resources.TryGetValue(path, out Object found)) return found;
             if (type == null)
                 type = path.StartsWith("Prefab/") ? typeof(GameObject) : path.StartsWith("Sound/") ? typeof(AudioClip) : typeof(Texture2D);
-            Object blank;
             if (type == typeof(GameObject))
             {
                 GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
                 RegisterResource(path, go);
                 return go;
             }
-            blank = type == typeof(AudioClip) ? new AudioClip() : (Object)new Texture2D(null);
+            Object blank = type == typeof(AudioClip) ? new AudioClip() : (Object)new Texture2D(null);
             blank.name = path;
             resources[path] = blank;
             return blank;

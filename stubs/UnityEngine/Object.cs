@@ -138,9 +138,8 @@ namespace UnityEngine
 
         internal void DestroyTree()
         {
-            transform.SetParent(null);
-            Engine.roots.Remove(this);
             MarkDestroyed(this);
+            transform.SetParent(null);
         }
 
         static void MarkDestroyed(GameObject go)
