@@ -34,7 +34,7 @@ public static class Program
                 lines.CompleteAdding();
             }) { IsBackground = true }.Start();
 
-            while (!lines.IsCompleted)
+            while (!lines.IsCompleted && !Application.quitRequested)
             {
                 try
                 {

@@ -75,6 +75,11 @@ public class GameHttpResult_Scr : MonoBehaviour {
 			GameMgr.instance.http_result_success_chk = false;
 			var node = JSON.Parse(GameMgr.instance.ResultJson_Data);
 
+			// 리스트 응답은 요청한 계정의 닉네임을 함께 보냄.
+			if (GlobalVars.Http_Status == GlobalVars.Data_World_Best_List || GlobalVars.Http_Status == GlobalVars.Data_World_Fame_List) {
+				GlobalVars.Guser_nick_name = node["p_nick"].Value;
+			}
+
 			if (GlobalVars.Http_Status == GlobalVars.Data_World_Best_List) {
 				// The shared list is refilled in place, never replaced.
 				GlobalVars.Gworld_best_List.Clear();

@@ -39,6 +39,8 @@ public class GameMain_Scr : MonoBehaviour {
 	}
 
 	void Start () {
+		// 저장 데이터를 먼저 불러옴 (랭킹 요청의 계정 ID).
+		GameMgr.instance.gamesave_information();
 		// Code 0 stays at the bottom of the back-key stack: back on the main screen asks to quit.
 		GameMgr.instance.System_Backkey_insert(0);
 	}

@@ -1062,6 +1062,18 @@ public class GameMgr : MonoBehaviour {
 		temp_popup.transform.Find("Contents").transform.Find("content_label").GetComponent<UILabel>().text = text2;
 	}
 	
+	// 팝업 확인 버튼: 1 게임 종료, 80 서버 재시도, 그 외 닫기.
+	public void Popup_Accept() {
+		int temp_popup_num = GlobalVars.Gpopup_num;
+		Popup_Destroy();
+		if (temp_popup_num == 1) {
+			Application.Quit();
+		}
+		else if (temp_popup_num == 80) {
+			GetHttpRequest_Data(http_retry_save_cmd, http_retry_save_weburl, http_retry_save_data, http_retry_save_file, http_retry_orientation_type);
+		}
+	}
+
 	public void Popup_Destroy() {
 		if (temp_popup != null) {
 			// Popup number 1 also owns a banner, which is hidden together with the popup.

@@ -34,12 +34,16 @@ namespace Stubs
 		/// <summary>"http://127.0.0.1:PORT/game/bp/", once started.</summary>
 		public string BaseUrl { get; private set; }
 
-		public void Start()
+		/// <summary>Listens on the port, or on a free one for 0.</summary>
+		public void Start(int port = 0)
 		{
 			JObject data = JsonConvert.DeserializeObject<JObject>(File.ReadAllText(dataFile),
 				new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
 			accounts = data["accounts"] as JArray ?? new JArray();
-			fame = data["fame"] as JArray ?? new JArray();
+			// Newest month first: the game labels row 0 as last month.
+			fame = new JArray((data["fame"] as JArray ?? new JArray()).OfType<JObject>()
+				.OrderByDescending(e => int.Parse((string)e["p_year"], CultureInfo.InvariantCulture))
+				.ThenByDescending(e => int.Parse((string)e["p_month"], CultureInfo.InvariantCulture)));
 			// Score descending (ties keep file order), each with its 1-based place in p_rank.
 			best = new JArray((data["best"] as JArray ?? new JArray()).OfType<JObject>()
 				.OrderByDescending(e => long.Parse((string)e["p_score"], CultureInfo.InvariantCulture))
@@ -47,10 +51,10 @@ namespace Stubs
 
 			WebApplicationBuilder builder = WebApplication.CreateSlimBuilder();
 			builder.Logging.ClearProviders();
-			builder.WebHost.UseUrls("http://127.0.0.1:0");
+			builder.WebHost.UseUrls("http://127.0.0.1:" + port);
 			app = builder.Build();
-			app.MapPost(BasePath + "world_best_list.php", () => Reply(best.Count > 0 ? new JObject { ["result"] = 1, ["list"] = best } : Fail()));
-			app.MapPost(BasePath + "world_fame_list.php", () => Reply(fame.Count > 0 ? new JObject { ["result"] = 1, ["list"] = fame } : Fail()));
+			app.MapPost(BasePath + "world_best_list.php", async (HttpRequest request) => Reply(List(best, (await request.ReadFormAsync())["p_account_id"])));
+			app.MapPost(BasePath + "world_fame_list.php", async (HttpRequest request) => Reply(List(fame, (await request.ReadFormAsync())["p_account_id"])));
 			app.MapPost(BasePath + "world_my_best.php", async (HttpRequest request) => Reply(MyBest((await request.ReadFormAsync())["p_account_id"])));
 			app.MapPost(BasePath + "profile_update.php", async (HttpRequest request) => Reply(await ProfileUpdate(await request.ReadFormAsync())));
 			app.MapGet(BasePath + "upload/{name}", (string name) => Picture(name));
@@ -65,13 +69,25 @@ namespace Stubs
 			app = null;
 		}
 
+		/// <summary>The list with the requesting account's nick (empty for none), or a fail reply when the list is empty.</summary>
+		private JObject List(JArray list, string id)
+		{
+			if (list.Count == 0) return Fail();
+			return new JObject { ["result"] = 1, ["list"] = list, ["p_nick"] = Nick(id) ?? "" };
+		}
+
 		/// <summary>The account's place in the best list, or a fail reply.</summary>
 		private JObject MyBest(string id)
 		{
-			JToken account = accounts.FirstOrDefault(a => (string)a["p_account_id"] == id);
-			JToken entry = account == null ? null : best.FirstOrDefault(e => (string)e["p_nick"] == (string)account["p_nick"]);
+			string nick = Nick(id);
+			JToken entry = nick == null ? null : best.FirstOrDefault(e => (string)e["p_nick"] == nick);
 			if (entry == null) return Fail();
-			return new JObject { ["result"] = 1, ["p_rank"] = entry["p_rank"], ["p_score"] = entry["p_score"], ["p_nick"] = account["p_nick"] };
+			return new JObject { ["result"] = 1, ["p_rank"] = entry["p_rank"], ["p_score"] = entry["p_score"], ["p_nick"] = nick };
+		}
+
+		private string Nick(string id)
+		{
+			return (string)accounts.FirstOrDefault(a => (string)a["p_account_id"] == id)?["p_nick"];
 		}
 
 		/// <summary>Keeps the p_file1 picture as "ACCOUNT.png", served under upload/.</summary>

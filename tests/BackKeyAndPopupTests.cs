@@ -53,6 +53,14 @@ public class BackKeyAndPopupTests : GameTest
 
         Back();
         Assert.True(QuitPopupShown());
+        Run("tap PrefabRoot/Popup_Game1/Contents/btn3 Popup_Destroy");
+        Assert.Empty(Overlays());
+        Assert.False(Application.quitRequested);
+
+        Back();
+        Run("tap PrefabRoot/Popup_Game1/Contents/btn2 Popup_Accept");
+        Assert.True(Application.quitRequested);
+        Assert.Empty(Overlays());
     }
 
     [Theory]
@@ -198,6 +206,17 @@ public class BackKeyAndPopupTests : GameTest
         Assert.Empty(Overlays());
         Assert.Equal(bannerStays, Prime31.AdMob.bannerShown);
         Assert.Equal(0, GlobalVars.Gpopup_num);
+    }
+
+    [Fact]
+    public void PopupAcceptOnAnyOtherNumberOnlyClosesThePopup()
+    {
+        Frames(1);
+        Mgr.Popup1(false, false, false, false, "서버에서 데이터를 가져 오지 못했습니다.");
+        Run("tap PrefabRoot/Popup_Game1/Contents/btn1 Popup_Accept");
+        Frames(2);
+        Assert.Empty(Overlays());
+        Assert.False(Application.quitRequested);
     }
 
     [Theory]

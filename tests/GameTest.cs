@@ -40,13 +40,19 @@ public abstract class GameTest : IDisposable
     /// <summary>Starts the server stand-in with this data file text and rebuilds the scene against it.</summary>
     protected void StartServer(string dataJson)
     {
+        Serve(dataJson, 0);
+        GameScene.Build(server.BaseUrl);
+    }
+
+    /// <summary>Starts the server stand-in on the port (0: a free one), leaving the scene as it is.</summary>
+    protected void Serve(string dataJson, int port)
+    {
         string pictures = Path.Combine(dataDir, "pictures");
         Directory.CreateDirectory(pictures);
         File.WriteAllBytes(Path.Combine(pictures, "a.png"), new byte[] { 1, 2, 3 });
         File.WriteAllText(Path.Combine(dataDir, "server.json"), dataJson);
         server = new Stubs.GameServer(Path.Combine(dataDir, "server.json"), pictures);
-        server.Start();
-        GameScene.Build(server.BaseUrl);
+        server.Start(port);
     }
 
     protected static void Frames(int count)

@@ -101,7 +101,7 @@ public class RankingTests : GameTest
     public void OwnRankButtonShowsThePlayersRankOrThatThereIsNone(string account, string text)
     {
         StartServer(Data(Best(4), accounts: "{\"p_account_id\":\"acc2\",\"p_nick\":\"n2\"}"));
-        GlobalVars.Gaccount_id = account;
+        PlayerPrefs.SetString("User_Account_Id", account);
         Open(0);
         Run($"tap {PathOf(BestGrid, Rows(BestGrid).Last())}/My_Best_Btn MyRank_Best_Btn_Open");
         RunUntil(() => Shown("WorldRank/Rank_Popup1"));
@@ -141,13 +141,13 @@ public class RankingTests : GameTest
     public void FameRowsShowEachMonthsFirstPlaceAndATapShowsItsTopFive()
     {
         StartServer(Data(fame: string.Join(",",
-            Month(8, "1", "별빛:1250", "b:900", "c:800", "d:700", "e:600"),
-            Month(9, "0", "바람:1320", "b:900", "c:800", "d:700", "e:600"),
-            Month(10, "0", "x:1", "y:1", "z:1", "w:1", "v:1"))));
+            Month(8, "0", "x:1", "y:1", "z:1", "w:1", "v:1"),
+            Month(10, "1", "별빛:1250", "b:900", "c:800", "d:700", "e:600"),
+            Month(9, "0", "바람:1320", "b:900", "c:800", "d:700", "e:600"))));
         Open(1);
         Transform[] rows = Rows(FameGrid);
         Assert.Equal(3, rows.Length);
-        Assert.Equal("2026년 8월 Top5", Text(rows[0], "Label1"));
+        Assert.Equal("2026년 10월 Top5", Text(rows[0], "Label1"));
         Assert.Equal("[888688]1위 [-][985ae3]별빛[-][888688]님 1250점[-]", Text(rows[0], "Label2"));
         Assert.Equal("- 지난달 순위", Text(rows[0], "Label3"));
         Assert.Equal("[888688]1위 바람님 1320점[-]", Text(rows[1], "Label2"));
@@ -203,8 +203,8 @@ public class RankingTests : GameTest
             Month(1, "0", "C:2000", "B:900", "A:500", "x1:10", "x2:10"),
             Month(2, "0", "C:1000", "B:800", "A:400", "x3:10", "x4:10"),
             Month(3, "0", "B:700", "A:300", "x5:10", "x6:10", "x7:10"),
-            Month(4, "0", "B:600", "A:200", "x8:10", "x9:10", "x10:10"))));
-        GlobalVars.Guser_nick_name = nick;
+            Month(4, "0", "B:600", "A:200", "x8:10", "x9:10", "x10:10")), accounts: $"{{\"p_account_id\":\"me\",\"p_nick\":\"{nick}\"}}"));
+        GlobalVars.Gaccount_id = "me";
         Open(1);
         Transform own = Rows(FameGrid).Last();
         Run($"tap {PathOf(FameGrid, own)}/My_Fame_Btn MyRank_Fame_Btn_Open");

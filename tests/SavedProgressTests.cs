@@ -15,11 +15,12 @@ public class SavedProgressTests : GameTest
         Run("tap GamePlay GameStart");
     }
 
+    // The main screen's start loads the saved progress, before any game.
     static void LaterStart()
     {
         ResetGlobals();
         GameScene.Build("http://127.0.0.1:9/nothing/");
-        StartGame();
+        Frames(1);
     }
 
     static post_score_entry Entry(string score) =>
@@ -73,10 +74,10 @@ public class SavedProgressTests : GameTest
 
         Assert.True(File.Exists(ScoreFile));
         Assert.Equal(0, PlayerPrefs.GetInt("User_Best_Score"));
-        Assert.Equal(0, GlobalVars.Guser_gold_medal);
-        Assert.Equal(10, GlobalVars.Guser_silver_medal);
-        Assert.Equal(10, GlobalVars.Guser_bronze_medal);
-        Assert.Equal(1, GlobalVars.Grader_upgrade_cnt);
+        Assert.Equal(0, PlayerPrefs.GetInt("User_Gold_Medal"));
+        Assert.Equal(10, PlayerPrefs.GetInt("User_Silver_Medal"));
+        Assert.Equal(10, PlayerPrefs.GetInt("User_Bronze_Medal"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Rader_Upgrade_Cnt"));
     }
 
     [Theory]

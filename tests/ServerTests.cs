@@ -26,15 +26,21 @@ public class ServerTests : GameTest
     static Transform Row(string nick) =>
         Find(BestGrid).transform.Cast<Transform>().Single(t => t.gameObject.activeSelf && t.Find("Label2").GetComponent<UILabel>().text == nick);
 
-    // A loopback listener that answers every request with this body and counts the requests.
-    HttpListener Listen(byte[] body)
+    // A loopback port where nothing listens.
+    static int FreePort()
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
+        return port;
+    }
+
+    // A loopback listener that answers every request with this body and counts the requests.
+    HttpListener Listen(byte[] body)
+    {
         HttpListener listener = new HttpListener();
-        listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        listener.Prefixes.Add("http://127.0.0.1:" + FreePort() + "/");
         listener.Start();
         Task.Run(() =>
         {
@@ -109,13 +115,22 @@ public class ServerTests : GameTest
     }
 
     [Fact]
-    public void NoConnectionOffersARetry()
+    public void NoConnectionOffersARetryThatSendsTheRequestAgain()
     {
+        int port = FreePort();
+        GlobalVars.Gweburl = "http://127.0.0.1:" + port + "/game/bp/";
         OpenRanking();
         Assert.Equal(80, GlobalVars.Gpopup_num);
         Assert.Equal("서버 연결 실패", Label("PrefabRoot/Popup_Game2/Contents/title_label"));
-        Assert.True(Shown("PrefabRoot/Popup_Game2/Contents/btn2"));
         Assert.True(Shown("PrefabRoot/Popup_Game2/Contents/btn3"));
+        Assert.Empty(GlobalVars.Gworld_best_List);
+
+        Serve(Data(("a", "", "")), port);
+        Run("tap PrefabRoot/Popup_Game2/Contents/btn2 Popup_Accept");
+        RunUntil(() => !Loading);
+        Frames(2);
+        Assert.Equal("1위", Row("a").Find("Label1").GetComponent<UILabel>().text);
+        Assert.Empty(Find("PrefabRoot").transform.Cast<Transform>());
     }
 
     [Fact]

@@ -27,6 +27,7 @@ namespace UnityEngine
             coroutines.Clear();
             Input.Clear();
             PlayerPrefs.Reload();
+            Application.quitRequested = false;
             frameCount = 0;
         }
 

@@ -28,6 +28,11 @@ namespace UnityEngine
         }
 
         public static string dataPath { get; set; } = Path.Combine(Path.GetTempPath(), "game-example", "Data");
+
+        /// <summary>Set once the game asks to quit; the host ends its frame loop on it.</summary>
+        public static bool quitRequested { get; internal set; }
+
+        public static void Quit() { quitRequested = true; }
     }
 
     /// <summary>Kept in a file under Application.persistentDataPath, so a later start sees them.</summary>
