@@ -167,6 +167,7 @@ public class Best_UIDraggable : UIScrollView
 
         // The coroutine is started by name, so renaming CoroutinePanelSetup breaks this call
         // without a compile error.
+        StopCoroutine("CoroutinePanelSetup");
         StartCoroutine("CoroutinePanelSetup", focus);
     }
 
@@ -365,16 +366,18 @@ public class Best_UIDraggable : UIScrollView
     public void RefreshValueAll()
     {
         int valueCount = 0;
+        // A window past the new end is pulled back so that it ends at the last entry.
+        int firstIndex = Mathf.Clamp(m_LinkedListContents.First.Value.index, 0, m_CountContents - m_LinkedListContents.Count);
         
         foreach (var contents in m_LinkedListContents)
         {
-            if (m_CountContents <= m_LinkedListContents.First.Value.index + valueCount)
+            if (m_CountContents <= firstIndex + valueCount)
             {
                 contents.index = 0;
                 continue; // 최대값을 넘는 값에 대해서 table 컨텐츠를 초기화       
             }
 
-            m_delegateSetContents(contents, m_LinkedListContents.First.Value.index + valueCount++);
+            m_delegateSetContents(contents, firstIndex + valueCount++);
             
         }
         
@@ -382,8 +385,7 @@ public class Best_UIDraggable : UIScrollView
     }
 
     /// <summary>
-    /// Rows are added only while the total stays below the window size, so a longer list keeps the
-    /// window it already has.
+    /// Rows are added up to the window size, so a longer list fills the whole window.
     /// </summary>
     public void ReSizeContents(int count)
     {
@@ -401,6 +403,12 @@ public class Best_UIDraggable : UIScrollView
             if (count < m_ViewSize + m_CountRevision)
             {
                 for (int i = 0; i < -removeCount; i++)
+                    AddLast();
+            }
+            else // a longer list gets the whole window
+            {
+                int addCount = m_ViewSize + m_CountRevision - m_LinkedListContents.Count;
+                for (int i = 0; i < addCount; i++)
                     AddLast();
             }
         }

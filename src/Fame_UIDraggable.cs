@@ -159,6 +159,7 @@ public class Fame_UIDraggable : UIScrollView
         }
 
         // Started by name, so CoroutinePanelSetup must keep exactly this name.
+        StopCoroutine("CoroutinePanelSetup");
         StartCoroutine("CoroutinePanelSetup", focus);
     }
 
@@ -360,16 +361,18 @@ public class Fame_UIDraggable : UIScrollView
     public void RefreshValueAll()
     {
         int valueCount = 0;
+        // A window past the new end is pulled back so that it ends at the last entry.
+        int firstIndex = Mathf.Clamp(m_LinkedListContents.First.Value.index, 0, m_CountContents - m_LinkedListContents.Count);
 
         foreach (var contents in m_LinkedListContents)
         {
-            if (m_CountContents <= m_LinkedListContents.First.Value.index + valueCount)
+            if (m_CountContents <= firstIndex + valueCount)
             {
                 contents.index = 0;
                 continue; // 최대값을 넘는 값에 대해서 table 컨텐츠를 초기화       
             }
 
-            m_delegateSetContents(contents, m_LinkedListContents.First.Value.index + valueCount++);
+            m_delegateSetContents(contents, firstIndex + valueCount++);
 
         }
 
@@ -377,7 +380,7 @@ public class Fame_UIDraggable : UIScrollView
     }
 
     /// <summary>
-    /// Rows are added only while the window is still below its full size.
+    /// Rows are added up to the window size, or up to the count when that is smaller.
     /// </summary>
     public void ReSizeContents(int count)
     {
@@ -395,6 +398,12 @@ public class Fame_UIDraggable : UIScrollView
             if (count < m_ViewSize + m_CountRevision)
             {
                 for (int i = 0; i < -removeCount; i++)
+                    AddLast();
+            }
+            else // a longer list gets the whole window
+            {
+                int addCount = m_ViewSize + m_CountRevision - m_LinkedListContents.Count;
+                for (int i = 0; i < addCount; i++)
                     AddLast();
             }
         }

@@ -574,6 +574,8 @@ public class GameMgr : MonoBehaviour {
 			yield break;
 		
 		IsProcessing = true;
+		// The finally below clears the busy flag even when a step throws.
+		try {
 		Clear_Http_Result();
 
 		//Http Result 변수
@@ -649,8 +651,9 @@ public class GameMgr : MonoBehaviour {
 		}
 		#endregion
 
-		// Not reached if an exception is thrown above, which would leave later requests blocked.
+		} finally {
 		IsProcessing = false;
+		}
 	}
 
 
@@ -731,7 +734,7 @@ public class GameMgr : MonoBehaviour {
 			if (string.IsNullOrEmpty(request.error) && imageCache.ContainsKey(url) == false)
 			{
 				imageCache[url] = request.texture;
-			} else {
+			} else if (string.IsNullOrEmpty(request.error) == false) {
 				temp_picture.transform.Find("Contents").Find("Label").GetComponent<UILabel>().text = "사진을 불러오지 못했습니다.";
 			}
 		}

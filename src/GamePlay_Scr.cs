@@ -971,7 +971,7 @@ public class GamePlay_Scr : MonoBehaviour
                 PrefabPlay.transform.Find("Game_Play").Find("Text_Num").GetComponent<UISprite>().spriteName = "text_no1";
             }
             // GO
-            else if (count_time >= (diffi_count + diffi_count + diffi_count) && count_time <= (diffi_count + diffi_count + diffi_count + diffi_count))
+            else if (count_time >= (diffi_count + diffi_count + diffi_count))
             {
                 PrefabPlay.transform.Find("Game_Play").Find("Text_Num").gameObject.SetActive(false);
                 // Moving to RUNING here means the next tick runs the round initialisation below.

@@ -136,6 +136,7 @@ public class UIDraggablePanel1 : UIScrollView
             m_ViewSize = this.getVerticalCount();
         }
 
+        StopCoroutine("CoroutinePanelSetup");
         StartCoroutine("CoroutinePanelSetup", focus);
     }
 
@@ -281,16 +282,18 @@ public class UIDraggablePanel1 : UIScrollView
     public void RefreshValueAll()
     {
         int valueCount = 0;
+        // A window past the new end is pulled back so that it ends at the last entry.
+        int firstIndex = Mathf.Clamp(m_LinkedListContents.First.Value.index, 0, m_CountContents - m_LinkedListContents.Count);
 
         foreach (var contents in m_LinkedListContents)
         {
-            if (m_CountContents <= m_LinkedListContents.First.Value.index + valueCount)
+            if (m_CountContents <= firstIndex + valueCount)
             {
                 contents.index = 0;
                 continue; // 최대값을 넘는 값에 대해서 table 컨텐츠를 초기화
             }
 
-            m_delegateSetContents(contents, m_LinkedListContents.First.Value.index + valueCount++);
+            m_delegateSetContents(contents, firstIndex + valueCount++);
         }
 
         UpdatePosition();
@@ -312,6 +315,12 @@ public class UIDraggablePanel1 : UIScrollView
             if (count < m_ViewSize + m_CountRevision)
             {
                 for (int i = 0; i < -removeCount; i++)
+                    AddLast();
+            }
+            else // a longer list gets the whole window
+            {
+                int addCount = m_ViewSize + m_CountRevision - m_LinkedListContents.Count;
+                for (int i = 0; i < addCount; i++)
                     AddLast();
             }
         }

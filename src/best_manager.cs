@@ -72,9 +72,8 @@ public class Best_Manager : MonoBehaviour {
 	/// Opens the picture popup and loads the full-size image for the tapped row.
 	/// </summary>
 	void Best_On_Accept(int index) {
-		if(index<0 || m_ListContentsData.Count<=index) {
-			// The extra own-rank row passes this check but has no entry in the ranking list, so
-			// indexing it would throw.
+		// Checked against the ranking list, not the rows: the extra own-rank row has no entry.
+		if(index<0 || GlobalVars.Gworld_best_List.Count<=index) {
 			return ;
 		}
 		GameMgr.instance.Popup_Picture_Open();

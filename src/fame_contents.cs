@@ -33,6 +33,7 @@ public class Fame_Contents : GeneralContents {
 			Fame_Prefeb.transform.Find("Click_bg").gameObject.SetActive(false);
 			Fame_Prefeb.transform.Find("Sprite_bg").gameObject.SetActive(false);
 			Fame_Prefeb.transform.Find("My_Fame_Btn").gameObject.SetActive(false);
+			Fame_Prefeb.GetComponent<BoxCollider2D>().enabled = true;
 			
 
 			// With no hall-of-fame data the row turns into a notice for the current month and

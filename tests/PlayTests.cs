@@ -80,6 +80,16 @@ public class PlayTests : GameTest
         Assert.Equal((1, 1, 0), (AdMob.bannerRequests, AdMob.interstitialRequests, AdMob.interstitialsShown));
     }
 
+    [Fact]
+    public void CountdownGoesOnAfterAPauseLongerThanItsLastStep()
+    {
+        Start();
+        Frames(1);
+        Set("count_first_time", Now - 5000);
+        WallArrives();
+        Assert.False(Shown(P + "Text_Num"));
+    }
+
     [Theory]
     [InlineData(1349, 50, 1, 0, 0)]
     [InlineData(1350, 45, 0, 1, 0)]

@@ -137,6 +137,32 @@ public class RankingTests : GameTest
         });
     }
 
+    [Theory]
+    [InlineData(0, BestGrid)]
+    [InlineData(1, FameGrid)]
+    public void RefreshAllFillsTheWindowWhenTheListGrowsAndPullsItBackWhenItShrinks(int menuRow, string grid)
+    {
+        StartServer(Data(Best(12), string.Join(",", Enumerable.Range(1, 12).Select(m => Month(m, "0", "a:1")))));
+        Open(menuRow);
+        Func<int, string> caption = i => i >= 12 ? "" : menuRow == 0 ? $"{i + 1}위" : $"2026년 {12 - i}월 Top5";
+        UIScrollView view = Find(grid).transform.parent.GetComponent<UIScrollView>();
+        int[] RefreshAll(int count)
+        {
+            view.GetType().GetMethod("RefreshAll").Invoke(view, new object[] { count });
+            Frames(2);
+            int[] shown = Rows(grid).Select(r => (int)Math.Round(-r.localPosition.y / 120)).ToArray();
+            Assert.All(Rows(grid), r => Assert.Equal(caption((int)Math.Round(-r.localPosition.y / 120)), Text(r, "Label1")));
+            Assert.Equal(shown.Length, shown.Distinct().Count());
+            return shown;
+        }
+
+        Assert.Equal(2, RefreshAll(2).Length);
+        Assert.Equal(Enumerable.Range(0, 9), RefreshAll(13).OrderBy(i => i));
+        Run($"drag {PathOf(grid, Rows(grid)[0])} 600");
+        Assert.Contains(12, RefreshAll(13));
+        Assert.Equal(Enumerable.Range(1, 9), RefreshAll(10).OrderBy(i => i));
+    }
+
     [Fact]
     public void FameRowsShowEachMonthsFirstPlaceAndATapShowsItsTopFive()
     {

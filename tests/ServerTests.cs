@@ -134,13 +134,14 @@ public class ServerTests : GameTest
     }
 
     [Fact]
-    public void UploadedPictureIsServedBackByteForByte()
+    public void UploadedPictureIsServedBackByteForByte_AMissingFileBlocksNoLaterRequest()
     {
         StartServer(Data());
         byte[] bytes = { 9, 0, 13, 10, 255, 45, 45 };
         GlobalVars.Gupload_pic_path = Path.Combine(dataDir, "me.png");
-        File.WriteAllBytes(GlobalVars.Gupload_pic_path, bytes);
         Frames(1);
+        Assert.Throws<FileNotFoundException>(() => GameMgr.instance.GetHttpRequest_Data(2, GlobalVars.Gweburl + "profile_update.php", new WWWForm(), true, false));
+        File.WriteAllBytes(GlobalVars.Gupload_pic_path, bytes);
         WWWForm form = new WWWForm();
         form.AddField("p_account_id", "me7");
         GameMgr.instance.GetHttpRequest_Data(2, GlobalVars.Gweburl + "profile_update.php", form, true, false);

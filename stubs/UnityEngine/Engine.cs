@@ -207,9 +207,9 @@ namespace UnityEngine
             frameCount++;
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name = null)
         {
-            Coroutine co = new Coroutine { owner = owner };
+            Coroutine co = new Coroutine { owner = owner, name = name };
             co.stack.Push(routine);
             if (Step(co)) coroutines.Add(co);
             return co;
@@ -218,6 +218,11 @@ namespace UnityEngine
         internal static void StopCoroutines(Component owner)
         {
             coroutines.RemoveAll(co => co.owner == (object)owner);
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner, string name)
+        {
+            coroutines.RemoveAll(co => co.owner == owner && co.name == name);
         }
 
         /// <summary>

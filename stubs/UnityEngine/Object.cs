@@ -249,14 +249,18 @@ namespace UnityEngine
         {
             var method = Engine.FindMethod(GetType(), methodName);
             object[] args = method.GetParameters().Length == 0 ? null : new[] { value };
-            return StartCoroutine((IEnumerator)method.Invoke(this, args));
+            return Engine.StartCoroutine(this, (IEnumerator)method.Invoke(this, args), methodName);
         }
+
+        /// <summary>Stops this behaviour's routines that were started by this method name.</summary>
+        public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, methodName);
     }
 
     public sealed class Coroutine
     {
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal MonoBehaviour owner;
+        internal string name;
         internal WWW waitingFor;
     }
 }
