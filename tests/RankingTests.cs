@@ -150,8 +150,10 @@ public class RankingTests : GameTest
         {
             view.GetType().GetMethod("RefreshAll").Invoke(view, new object[] { count });
             Frames(2);
-            int[] shown = Rows(grid).Select(r => (int)Math.Round(-r.localPosition.y / 120)).ToArray();
-            Assert.All(Rows(grid), r => Assert.Equal(caption((int)Math.Round(-r.localPosition.y / 120)), Text(r, "Label1")));
+            Transform[] rows = Rows(grid);
+            int Place(Transform r) => (int)Math.Round(-r.localPosition.y / 120);
+            Assert.All(rows, r => Assert.Equal(caption(Place(r)), Text(r, "Label1")));
+            int[] shown = rows.Select(Place).ToArray();
             Assert.Equal(shown.Length, shown.Distinct().Count());
             return shown;
         }
