@@ -31,8 +31,7 @@ public class GamePlay_Scr : MonoBehaviour
     private const int CH_P6 = 6;
 
     /// <summary>
-    /// Phase values share the numbers 3 and 4 with CH_P3 and CH_P4. DrawAll relies on CH_P3
-    /// equalling SUCCESS.
+    /// Phase values share the numbers 3 and 4 with CH_P3 and CH_P4.
     /// </summary>
     private const int COUNT = 1;
 
@@ -217,7 +216,7 @@ public class GamePlay_Scr : MonoBehaviour
         Make_Stage();
         InitGame();
         // Status 1 makes FixedUpdate start running Diffi_Process, Process and DrawAll every tick.
-        GlobalVars.GAME_STATUS = 1;
+        GlobalVars.GAME_STATUS = GlobalVars.PROCESS;
     }
 
     // Game infomation Initialization
@@ -1210,7 +1209,7 @@ public class GamePlay_Scr : MonoBehaviour
                         if (over_time >= 120)
                         {
                             // 부활카운트
-                            GlobalVars.GAME_STATUS = 7;
+                            GlobalVars.GAME_STATUS = GlobalVars.RESURRECT;
                         }
                     }
                     else
@@ -1231,15 +1230,15 @@ public class GamePlay_Scr : MonoBehaviour
                         // GameOver.
                         if (game_score >= 0 && game_score < 300)
                         {
-                            GlobalVars.GAME_STATUS = 2;
+                            GlobalVars.GAME_STATUS = GlobalVars.GAMEOVER1;
                         }
                         else if (game_score >= 300 && game_score < 900)
                         {
-                            GlobalVars.GAME_STATUS = 3;
+                            GlobalVars.GAME_STATUS = GlobalVars.GAMEOVER2;
                         }
                         else if (game_score >= 900)
                         {
-                            GlobalVars.GAME_STATUS = 4;
+                            GlobalVars.GAME_STATUS = GlobalVars.GAMEOVER3;
                         }
                     }
                 }
@@ -1334,9 +1333,8 @@ public class GamePlay_Scr : MonoBehaviour
             }
         }
 
-        // CH_P3 has the value 3, the same as SUCCESS, so the score turns pink during the success
-        // pause and is black otherwise.
-        if (Game_Process == CH_P3)
+        // The score turns pink during the success pause and is black otherwise.
+        if (Game_Process == SUCCESS)
         {
             PrefabPlay.transform.Find("Game_Play").Find("Score_Label").GetComponent<UILabel>().color = new Color(1F, 0.08235294F, 0.6509804F);
             PrefabPlay.transform.Find("Game_Play").Find("Score_Label").GetComponent<UILabel>().effectColor = new Color(1F, 0.08235294F, 0.6509804F);
@@ -1425,7 +1423,7 @@ public class GamePlay_Scr : MonoBehaviour
             item3_use_value2 = 0;
             item3_use_value3 = 0;
             // Back to status 1 so FixedUpdate resumes the play loop at COUNT.
-            GlobalVars.GAME_STATUS = 1;
+            GlobalVars.GAME_STATUS = GlobalVars.PROCESS;
         }
     }
 
@@ -1442,14 +1440,14 @@ public class GamePlay_Scr : MonoBehaviour
             PrefabPlay.transform.Find("Game_Play").gameObject.SetActive(false);
             PrefabPlay.transform.Find("Game_Ani").gameObject.SetActive(true);
 
-            if (GlobalVars.GAME_STATUS == 2)
+            if (GlobalVars.GAME_STATUS == GlobalVars.GAMEOVER1)
             {
                 PrefabPlay.transform.Find("Game_Ani").Find("Ani_Scene1").Find("bit1").GetComponent<UISprite>().spriteName = "bit1_1";
                 PrefabPlay.transform.Find("Game_Ani").Find("Ani_Scene1").gameObject.SetActive(true);
                 PrefabPlay.transform.Find("Game_Ani").Find("Ani_Scene2").gameObject.SetActive(false);
                 PrefabPlay.transform.Find("Game_Ani").Find("Ani_Scene3").gameObject.SetActive(false);
             }
-            else if (GlobalVars.GAME_STATUS == 3)
+            else if (GlobalVars.GAME_STATUS == GlobalVars.GAMEOVER2)
             {
                 PrefabPlay.transform.Find("Game_Ani").Find("Ani_Scene1").gameObject.SetActive(false);
                 PrefabPlay.transform.Find("Game_Ani").Find("Ani_Scene2").Find("bit2_1").gameObject.SetActive(false);
@@ -1468,7 +1466,7 @@ public class GamePlay_Scr : MonoBehaviour
                 PrefabPlay.transform.Find("Game_Ani").Find("Ani_Scene2").gameObject.SetActive(true);
                 PrefabPlay.transform.Find("Game_Ani").Find("Ani_Scene3").gameObject.SetActive(false);
             }
-            else if (GlobalVars.GAME_STATUS == 4)
+            else if (GlobalVars.GAME_STATUS == GlobalVars.GAMEOVER3)
             {
                 PrefabPlay.transform.Find("Game_Ani").Find("Ani_Scene1").gameObject.SetActive(false);
                 PrefabPlay.transform.Find("Game_Ani").Find("Ani_Scene2").gameObject.SetActive(false);
@@ -1503,17 +1501,17 @@ public class GamePlay_Scr : MonoBehaviour
             Admob_Create_Interstitial();
 
             // ani bit1
-            if (GlobalVars.GAME_STATUS == 2)
+            if (GlobalVars.GAME_STATUS == GlobalVars.GAMEOVER1)
             {
                 GameOver1_ani();
             }
             // ani bit2
-            else if (GlobalVars.GAME_STATUS == 3)
+            else if (GlobalVars.GAME_STATUS == GlobalVars.GAMEOVER2)
             {
                 GameOver2_ani();
             }
             // ani bit3
-            else if (GlobalVars.GAME_STATUS == 4)
+            else if (GlobalVars.GAME_STATUS == GlobalVars.GAMEOVER3)
             {
                 GameOver3_ani();
             }
@@ -1685,28 +1683,28 @@ public class GamePlay_Scr : MonoBehaviour
         switch (GlobalVars.GAME_STATUS)
         {
             // Status 0 and 6 do nothing here, leaving the object idle.
-            case 0:
+            case GlobalVars.READY:
                 break;
-            case 1:
+            case GlobalVars.PROCESS:
                 // Difficulty is refreshed before Process so the countdown and a new round use the
                 // current score's values.
                 Diffi_Process();
                 Process();
                 DrawAll();
                 break;
-            case 2:
+            case GlobalVars.GAMEOVER1:
                 GameOver();
                 break;
-            case 3:
+            case GlobalVars.GAMEOVER2:
                 GameOver();
                 break;
-            case 4:
+            case GlobalVars.GAMEOVER3:
                 GameOver();
                 break;
-            case 5:
+            case GlobalVars.GAMESCORE:
                 GameScore();
                 break;
-            case 7:
+            case GlobalVars.RESURRECT:
                 ReSurrect();
                 break;
         }
@@ -1742,7 +1740,7 @@ public class GamePlay_Scr : MonoBehaviour
         {
             // Clearing game_score_chk makes GameScore redo its one-time entry work.
             game_score_chk = false;
-            GlobalVars.GAME_STATUS = 5;
+            GlobalVars.GAME_STATUS = GlobalVars.GAMESCORE;
         }
 
 
@@ -1858,7 +1856,7 @@ public class GamePlay_Scr : MonoBehaviour
         {
             // Ends at 150 (100 ticks), earlier than the first animation's 180.
             game_score_chk = false;
-            GlobalVars.GAME_STATUS = 5;
+            GlobalVars.GAME_STATUS = GlobalVars.GAMESCORE;
         }
 
         // banner
@@ -1986,7 +1984,7 @@ public class GamePlay_Scr : MonoBehaviour
         else if (highlight_speed > 150f)
         {
             game_score_chk = false;
-            GlobalVars.GAME_STATUS = 5;
+            GlobalVars.GAME_STATUS = GlobalVars.GAMESCORE;
         }
 
         // banner
@@ -2063,24 +2061,24 @@ public class GamePlay_Scr : MonoBehaviour
 
         switch (temp_cnt)
         {
-            case 0:
+            case CH_RUN:
                 break;
-            case 1:
+            case CH_P1:
                 PrefabPlay.transform.Find("Game_Play").Find("Game_Btn1").GetComponent<BoxCollider2D>().enabled = false;
                 break;
-            case 2:
+            case CH_P2:
                 PrefabPlay.transform.Find("Game_Play").Find("Game_Btn2").GetComponent<BoxCollider2D>().enabled = false;
                 break;
-            case 3:
+            case CH_P3:
                 PrefabPlay.transform.Find("Game_Play").Find("Game_Btn3").GetComponent<BoxCollider2D>().enabled = false;
                 break;
-            case 4:
+            case CH_P4:
                 PrefabPlay.transform.Find("Game_Play").Find("Game_Btn4").GetComponent<BoxCollider2D>().enabled = false;
                 break;
-            case 5:
+            case CH_P5:
                 PrefabPlay.transform.Find("Game_Play").Find("Game_Btn5").GetComponent<BoxCollider2D>().enabled = false;
                 break;
-            case 6:
+            case CH_P6:
                 PrefabPlay.transform.Find("Game_Play").Find("Game_Btn6").GetComponent<BoxCollider2D>().enabled = false;
                 break;
         }
