@@ -195,7 +195,7 @@ public class Best_UIDraggable : UIScrollView
     {
         int count = (int)(mPanel.finalClipRegion.w / Grid.cellHeight);
 
-        float remove = mPanel.finalClipRegion.w - ((int)(count) * Grid.cellHeight);
+        float remove = mPanel.finalClipRegion.w - (count * Grid.cellHeight);
 
         if (Math.Abs(remove) > Grid.cellHeight / 4) 
             ExtraFocus = Math.Abs(remove) ;

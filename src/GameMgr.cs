@@ -152,21 +152,21 @@ public class GameMgr : MonoBehaviour {
 			GlobalVars.Ghack_prevent_gold5 = PlayerPrefs.GetFloat("Hack_Prevent_Gold5");
 		}
 		else
-		{	PlayerPrefs.SetFloat("Hack_Prevent_Gold5", (float)0);	}
+		{	PlayerPrefs.SetFloat("Hack_Prevent_Gold5", 0);	}
 
 		//SaveData Hack_Prevent_Silver5
 		if (PlayerPrefs.HasKey("Hack_Prevent_Silver5")) {
 			GlobalVars.Ghack_prevent_silver5 = PlayerPrefs.GetFloat("Hack_Prevent_Silver5");
 		}
 		else
-		{	PlayerPrefs.SetFloat("Hack_Prevent_Silver5", (float)5);	}
+		{	PlayerPrefs.SetFloat("Hack_Prevent_Silver5", 5);	}
 		
 		//SaveData Hack_Prevent_Bronze5
 		if (PlayerPrefs.HasKey("Hack_Prevent_Bronze5")) {
 			GlobalVars.Ghack_prevent_bronze5 = PlayerPrefs.GetFloat("Hack_Prevent_Bronze5");
 		}
 		else
-		{	PlayerPrefs.SetFloat("Hack_Prevent_Bronze5", (float)5);	}
+		{	PlayerPrefs.SetFloat("Hack_Prevent_Bronze5", 5);	}
 		
 		
 		//SaveData Hack_Prevent_Gold25
@@ -174,21 +174,21 @@ public class GameMgr : MonoBehaviour {
 			GlobalVars.Ghack_prevent_gold25 = PlayerPrefs.GetFloat("Hack_Prevent_Gold25");
 		}
 		else
-		{	PlayerPrefs.SetFloat("Hack_Prevent_Gold25", (float)0);	}
+		{	PlayerPrefs.SetFloat("Hack_Prevent_Gold25", 0);	}
 		
 		//SaveData Hack_Prevent_Silver25
 		if (PlayerPrefs.HasKey("Hack_Prevent_Silver25")) {
 			GlobalVars.Ghack_prevent_silver25 = PlayerPrefs.GetFloat("Hack_Prevent_Silver25");
 		}
 		else
-		{	PlayerPrefs.SetFloat("Hack_Prevent_Silver25", (float)2.5);	}
+		{	PlayerPrefs.SetFloat("Hack_Prevent_Silver25", 2.5f);	}
 		
 		//SaveData Hack_Prevent_Bronze25
 		if (PlayerPrefs.HasKey("Hack_Prevent_Bronze25")) {
 			GlobalVars.Ghack_prevent_bronze25 = PlayerPrefs.GetFloat("Hack_Prevent_Bronze25");
 		}
 		else
-		{	PlayerPrefs.SetFloat("Hack_Prevent_Bronze25", (float)2.5);	}
+		{	PlayerPrefs.SetFloat("Hack_Prevent_Bronze25", 2.5f);	}
 
 
 
@@ -239,29 +239,16 @@ public class GameMgr : MonoBehaviour {
 
 	// Hack_Prevent_Medal
 	public void Hack_Prevent_Medal_Make() {
-		float Hack_Prevent_Gold5 = 0;
-		float Hack_Prevent_Gold25 = 0;
-		float Hack_Prevent_Silver5 = 0;
-		float Hack_Prevent_Silver25 = 0;
-		float Hack_Prevent_Bronze5 = 0;
-		float Hack_Prevent_Bronze25 = 0;
-
 		gamesave_information();
 
-		Hack_Prevent_Gold5 = GlobalVars.Guser_gold_medal / (float)2;
-		PlayerPrefs.SetFloat("Hack_Prevent_Gold5", Hack_Prevent_Gold5);
-		Hack_Prevent_Gold25 = GlobalVars.Guser_gold_medal / (float)4;
-		PlayerPrefs.SetFloat("Hack_Prevent_Gold25", Hack_Prevent_Gold25);
+		PlayerPrefs.SetFloat("Hack_Prevent_Gold5", GlobalVars.Guser_gold_medal / 2f);
+		PlayerPrefs.SetFloat("Hack_Prevent_Gold25", GlobalVars.Guser_gold_medal / 4f);
 
-		Hack_Prevent_Silver5 = GlobalVars.Guser_silver_medal / (float)2;
-		PlayerPrefs.SetFloat("Hack_Prevent_Silver5", Hack_Prevent_Silver5);
-		Hack_Prevent_Silver25 = GlobalVars.Guser_silver_medal / (float)4;
-		PlayerPrefs.SetFloat("Hack_Prevent_Silver25", Hack_Prevent_Silver25);
+		PlayerPrefs.SetFloat("Hack_Prevent_Silver5", GlobalVars.Guser_silver_medal / 2f);
+		PlayerPrefs.SetFloat("Hack_Prevent_Silver25", GlobalVars.Guser_silver_medal / 4f);
 
-		Hack_Prevent_Bronze5 = GlobalVars.Guser_bronze_medal / (float)2;
-		PlayerPrefs.SetFloat("Hack_Prevent_Bronze5", Hack_Prevent_Bronze5);
-		Hack_Prevent_Bronze25 = GlobalVars.Guser_bronze_medal / (float)4;
-		PlayerPrefs.SetFloat("Hack_Prevent_Bronze25", Hack_Prevent_Bronze25);
+		PlayerPrefs.SetFloat("Hack_Prevent_Bronze5", GlobalVars.Guser_bronze_medal / 2f);
+		PlayerPrefs.SetFloat("Hack_Prevent_Bronze25", GlobalVars.Guser_bronze_medal / 4f);
 
 		gamesave_information();
 	}

@@ -496,8 +496,8 @@ public class GamePlay_Scr : MonoBehaviour
         // Grid of two columns (x 321 / 533) by three rows (y 239 / 0 / -239). These coordinates
         // must match Pos_Vector2 slots 0..5.
         PrefabPlay.transform.Find("Game_Play").Find("Game_Btn2").localPosition = new Vector2(533, 239);
-        PrefabPlay.transform.Find("Game_Play").Find("Game_Btn3").localPosition = new Vector2(321, 00);
-        PrefabPlay.transform.Find("Game_Play").Find("Game_Btn4").localPosition = new Vector2(533, 00);
+        PrefabPlay.transform.Find("Game_Play").Find("Game_Btn3").localPosition = new Vector2(321, 0);
+        PrefabPlay.transform.Find("Game_Play").Find("Game_Btn4").localPosition = new Vector2(533, 0);
         PrefabPlay.transform.Find("Game_Play").Find("Game_Btn5").localPosition = new Vector2(321, -239);
         PrefabPlay.transform.Find("Game_Play").Find("Game_Btn6").localPosition = new Vector2(533, -239);
     }
@@ -815,8 +815,7 @@ public class GamePlay_Scr : MonoBehaviour
     // ran_wall
     void ran_wall(int temp_diffi_speed)
     {
-        float temp_game_speed = 0;
-        temp_game_speed = (float)(temp_diffi_speed) / 1000;
+        float temp_game_speed = (float)temp_diffi_speed / 1000;
 
         // ResetToBeginning before changing from/to, so the tween restarts from the new start
         // instead of continuing from where the last round left it.
@@ -1540,11 +1539,9 @@ public class GamePlay_Scr : MonoBehaviour
             // The score must equal ten times hack_prevent_cnt and the weighted band count. For
             // example, 2 hits of 50 and 1 of 45: score 145, shadow 14.5 * 10 = 145, counts 100 +
             // 45 = 145. Any mismatch skips saving the best score and medals.
-            int temp_hack_prevent_cnt = 0;
-            temp_hack_prevent_cnt = (int)(hack_prevent_cnt * 10);
+            int temp_hack_prevent_cnt = (int)(hack_prevent_cnt * 10);
 
-            int temp_score_cnt = 0;
-            temp_score_cnt = (50 * score_cnt1) + (45 * score_cnt2) + (40 * score_cnt3);
+            int temp_score_cnt = (50 * score_cnt1) + (45 * score_cnt2) + (40 * score_cnt3);
 
             if (game_score == temp_hack_prevent_cnt &&
                 game_score == temp_score_cnt && temp_hack_prevent_cnt == temp_score_cnt)

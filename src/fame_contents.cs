@@ -43,9 +43,8 @@ public class Fame_Contents : GeneralContents {
 				Fame_Prefeb.transform.Find("Click_bg").gameObject.SetActive(true);
 				Fame_Prefeb.transform.Find("Sprite_bg").gameObject.SetActive(true);
 				
-				// Takes the current month number, e.g. "03" gives 3; the minus one and plus one
-				// cancel out.
-				date_temp = int.Parse(System.DateTime.Now.ToString("MM"))- 1 +1;
+				// Takes the current month number, e.g. "03" gives 3.
+				date_temp = int.Parse(System.DateTime.Now.ToString("MM"));
 				Fame_Prefeb.transform.Find("Label1").GetComponent<UILabel>().text = System.DateTime.Now.ToString("yyyy") +"년 "+date_temp.ToString()+"월 Top5";
 				Fame_Prefeb.transform.Find("Label2").GetComponent<UILabel>().text = "[888688]" + date_temp.ToString()+"월이 지나면 순위를 확인할 수 있습니다.[-]";
 				// Both button and collider are switched off so the notice row takes no taps at
